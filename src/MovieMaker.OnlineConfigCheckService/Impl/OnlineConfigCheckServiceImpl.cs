@@ -28,11 +28,11 @@ namespace MovieMaker.OnlineConfigCheckService.Impl
                 checkResult.Message = "id:" + id + " is repeated";
                 return checkResult;
             }
-            var verstionIsEmpty = items.FirstOrDefault(item => string.IsNullOrEmpty(item.Version));
-            if (verstionIsEmpty != null)
+            var versionIsEmpty = items.FirstOrDefault(item => string.IsNullOrEmpty(item.Version));
+            if (versionIsEmpty != null)
             {
                 checkResult.Code = 81;
-                checkResult.Message = "id:" + verstionIsEmpty.Id + " version is null or empty";
+                checkResult.Message = "id:" + versionIsEmpty.Id + " version is null or empty";
                 return checkResult;
             }
             var urlIsEmpty = items.FirstOrDefault(item => string.IsNullOrEmpty(item.Url));
