@@ -196,9 +196,9 @@ namespace MovieMaker.OnlineConfigCheckService.Impl
         {
             if (elementCategory.Children != null && elementCategory.Children.Count > 0)
             {
-                foreach (var children in elementCategory.Children)
+                foreach (var child in elementCategory.Children)
                 {
-                    GetAllElement(children, elementIds);
+                    GetAllElement(child, elementIds);
                 }
             }
             else if (elementCategory.ElementIds != null && elementCategory.ElementIds.Count > 0)
