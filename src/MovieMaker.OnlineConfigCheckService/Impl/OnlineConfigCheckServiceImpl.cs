@@ -168,7 +168,7 @@ namespace MovieMaker.OnlineConfigCheckService.Impl
                 return checkResult;
             }
 
-            var elementIds = GetAllElement(configContent);
+            var elementIds = GetAllElementIds(configContent);
             foreach (var elementId in elementIds)
             {
                 if (configContent.Elements.All(s => s.Id != elementId))
@@ -181,24 +181,24 @@ namespace MovieMaker.OnlineConfigCheckService.Impl
             return checkResult;
         }
 
-        private IList<string> GetAllElement(ConfigContentDto configContent)
+        private IList<string> GetAllElementIds(ConfigContentDto configContent)
         {
             var elementIds = new List<string>();
             foreach (var category in configContent.Categories)
             {
-                GetAllElement(category, elementIds);
+                GetAllElementIds(category, elementIds);
             }
 
             return elementIds;
         }
 
-        private void GetAllElement(ElementCategoryDto elementCategory, List<string> elementIds)
+        private void GetAllElementIds(ElementCategoryDto elementCategory, List<string> elementIds)
         {
             if (elementCategory.Children != null && elementCategory.Children.Count > 0)
             {
                 foreach (var child in elementCategory.Children)
                 {
-                    GetAllElement(child, elementIds);
+                    GetAllElementIds(child, elementIds);
                 }
             }
             else if (elementCategory.ElementIds != null && elementCategory.ElementIds.Count > 0)
