@@ -59,7 +59,7 @@ namespace MovieMaker.OnlineConfigCheckService.Impl
             var typeGroup = items.GroupBy(item => item.Type);
             foreach (var group in typeGroup)
             {
-                var orderByItems = group.ToList().OrderBy(item => new Version(item.Version)).ToList();
+                var orderByItems = group.OrderBy(item => new Version(item.Version)).ToList();
                 // 检查功能不可用
                 if (orderByItems.Any(s => s.SupportApps.Contains(currentVersion)) == false)
                 {
